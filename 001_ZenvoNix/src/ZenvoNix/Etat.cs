@@ -56,7 +56,7 @@ namespace ZenvoNix
 
 
 
-        public static string sDataConnexion = "provider = Microsoft.Jet.OLEDB.4.0;Data Source=" + sPathFichiers + System.Configuration.ConfigurationSettings.AppSettings["BD"];
+        public static string sDataConnexion = System.Configuration.ConfigurationSettings.AppSettings["CONNEXION"];
 
         private Etat()
         {

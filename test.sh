@@ -1,0 +1,9 @@
+#!/usr/bin/env bash
+# Builds everything and runs every test, on a fresh database and a fresh HOME.
+set -e
+cd "$(dirname "$0")"
+[ -n "$DISPLAY" ] || exec xvfb-run -a bash "$0"
+dotnet build
+bash db.sh zenvonix_test --fresh
+runner=${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
+HOME=$(mktemp -d) MONO_IOMAP=all mono "$runner" bin/Bibliotheques.Tests.dll bin/ZenvoNix.Tests.dll -noshadow
