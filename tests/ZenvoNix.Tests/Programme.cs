@@ -91,8 +91,12 @@ public class Programme : IDisposable
 	/// <summary>Waits until the condition holds.</summary>
 	public static void Attendre(Func<bool> condition)
 	{
-		for (int i = 0; i < 600 && !condition(); i++) Thread.Sleep(100);
-		Assert.True(condition());
+		for (int i = 0; i < 600; i++)
+		{
+			if (condition()) return;
+			Thread.Sleep(100);
+		}
+		throw new TimeoutException("la condition attendue n'arrive pas");
 	}
 
 	public void Dispose()

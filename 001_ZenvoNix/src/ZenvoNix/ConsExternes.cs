@@ -49,7 +49,6 @@ namespace ZenvoNix
 			this.InitializeComponent();
 			this.OEtatLocal = OEtat;
 			this.OAccesBDLocal = OAccesBD;
-			this.dataGridConsExternes.DataMember = "ConsExternes";
 			this.loadListes();
 			this.comboBox2.SelectedIndex = 0;
 		}
@@ -75,8 +74,8 @@ namespace ZenvoNix
 
 		public void afficheDataGrid()
 		{
-			// Each call replaces the binding with a fresh query; the table name matches DataMember
-			// and the table style's MappingName, which the grid uses to pick its columns.
+			// Each call replaces the binding with a fresh query; the table name matches the table
+			// style's MappingName, which the grid uses to pick its columns.
 			this.dataGridConsExternes.DataSource = this.OAccesBDLocal.doREQ_SEL_DT("SELECT * FROM ConsExternes", "ConsExternes");
 		}
 

@@ -1189,6 +1189,73 @@ namespace ZenvoNix
 		#endregion
 
 		#region remplissage classeur
+		private void construitClasseur()
+		{
+			#region construction du classeur
+			try
+			{
+				this.Cursor=Cursors.WaitCursor;
+				statusBar1.Text="Génération du classeur";
+
+				excelApp = new Excel.ApplicationClass();
+
+				Excel._Workbook wb = excelApp.Workbooks.Open(Etat.sRepTravail+"\\"+"Etapes comptables V4.xls"
+					, M, M, M, M, M
+					, M, M, M, M, M
+					, M, M, M, M);
+
+				ClasseurDonneesAdministratives(wb);
+				ClasseurSaisiePCS(wb);
+				ClasseurRetraitementsPCS(wb);
+				ClasseurAffectationsMIG(wb);
+				ClasseurAffectationsHorsMIG(wb);
+				ClasseurPhaseIV(wb);
+				ClasseurPhaseVI(wb);
+
+				// Column 9 of the model sheet, rows 8 to 500, is the model of every SA column;
+				// column 12 stays the model of the platform column (ClasseurAffectationsHorsMIG).
+				Excel._Worksheet feuilleModele = (Excel._Worksheet)wb.Sheets["Modèle Phase III"];
+				Excel.Range modele = (Excel.Range)feuilleModele.get_Range(feuilleModele.Cells[8,9],feuilleModele.Cells[500,9]);
+
+				// The column blocks are passed first, then the rows 8 to 500.
+				Excel._Worksheet feuille = (Excel._Worksheet)wb.Sheets["Phase III Affectations hors MIG"];
+				UpdateFeuille(feuille,modele,"SAC","code,libelle_saisi",9,108,8,500);
+				UpdateFeuille(feuille,modele,"SAMT","code,libelle_saisi",116,195,8,500);
+				UpdateFeuille(feuille,modele,"SAMXT","code,libelle_saisi",197,216,8,500);
+
+				Excel._Worksheet feuillePhaseIV = (Excel._Worksheet)wb.Sheets["Phase IV"];
+				UpdateFeuilleDeplacementColonnes(feuillePhaseIV,modele,"SAC","code,libelle_saisi",6,105,8,500,10);
+				UpdateFeuilleDeplacementColonnes(feuillePhaseIV,modele,"SAMT","code,libelle_saisi",113,192,8,500,10);
+				UpdateFeuilleDeplacementColonnes(feuillePhaseIV,modele,"SAMXT","code,libelle_saisi",194,213,8,500,10);
+
+				Excel._Worksheet feuillePhaseVI = (Excel._Worksheet)wb.Sheets["Phase VI"];
+				UpdateFeuilleDeplacementColonnes(feuillePhaseVI,modele,"SAC","code,libelle_saisi",7,106,8,500,10);
+				UpdateFeuilleDeplacementColonnes(feuillePhaseVI,modele,"SAMT","code,libelle_saisi",114,193,8,500,10);
+				UpdateFeuilleDeplacementColonnes(feuillePhaseVI,modele,"SAMXT","code,libelle_saisi",195,214,8,500,10);
+
+				MasquerColonnesPhaseIV(feuillePhaseIV);
+				MasqueLignesDonneesPhaseV((Excel._Worksheet)wb.Sheets["Phase V"]);
+				MasquerColonnesPhaseVI(feuillePhaseVI);
+				MasqueLignesDonneesPhaseVIIa((Excel._Worksheet)wb.Sheets["Phase VIIa"]);
+				MasqueLignesDonneesPhaseVIIb((Excel._Worksheet)wb.Sheets["Phase VIIb"]);
+
+				// The workbook is saved where it was opened and left to the user.
+				wb.Save();
+				excelApp.Workbooks.Close();
+				excelApp.Quit();
+
+				statusBar1.Text="Génération du classeur réussie";
+				this.Cursor=Cursors.Default;
+				MessageBox.Show("Le classeur Etapes comptables V4.xls a été généré dans le répertoire "+Etat.sRepTravail,"ZenvoNix");
+			}
+			catch(Exception ErrGenerale)
+			{
+				statusBar1.Text="Génération impossible";
+				this.Cursor=Cursors.Default;
+				MessageBox.Show(ErrGenerale.Message);
+			}
+			#endregion
+		}
 		private void ClasseurDonneesAdministratives(Excel._Workbook wb)
 		{
 			#region données administratives

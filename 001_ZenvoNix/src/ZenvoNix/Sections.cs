@@ -34,7 +34,7 @@ namespace ZenvoNix
 			dataGridTableStyle.GridColumnStyles.Add(new DataGridTextBoxColumn { HeaderText = "Libellé", MappingName = sColonneLibelle, ReadOnly = true, Width = 370 });
 			this.dataGrid = new DataGrid { AlternatingBackColor = Color.Lavender, BackColor = Color.WhiteSmoke, BackgroundColor = Color.LightGray, BorderStyle = BorderStyle.None, CaptionBackColor = Color.LightSteelBlue, CaptionForeColor = Color.MidnightBlue, FlatMode = true, Font = new Font("Tahoma", 8f), ForeColor = Color.MidnightBlue, GridLineColor = Color.Gainsboro, GridLineStyle = DataGridLineStyle.None, HeaderBackColor = Color.MidnightBlue, HeaderFont = new Font("Tahoma", 8f, FontStyle.Bold), HeaderForeColor = Color.WhiteSmoke, LinkColor = Color.Teal, Location = new Point(128, 24), Name = "dataGrid", ParentRowsBackColor = Color.Gainsboro, ParentRowsForeColor = Color.MidnightBlue, ReadOnly = true, SelectionBackColor = Color.CadetBlue, SelectionForeColor = Color.WhiteSmoke, Size = new Size(472, iHauteurGrille) };
 			this.dataGrid.TableStyles.Add(dataGridTableStyle);
-			this.label = new Label { Font = new Font("Microsoft Sans Serif", 9.75f), ForeColor = Color.MidnightBlue, Location = new Point(8, 16), Size = new Size(112, 32), Text = sTitre };
+			this.label = new Label { Font = new Font("Microsoft Sans Serif", 9.75f), ForeColor = Color.MidnightBlue, Location = new Point(8, 16), Size = new Size(112, 40), Text = sTitre };
 			this.panel = new Panel { BackColor = Color.PowderBlue, Location = new Point(8, 8), Size = new Size(616, 192) };
 			this.panel.Controls.AddRange(new Control[] { this.label, this.dataGrid });
 			this.buttonQuitter = Sections.creeBouton("Quitter", 552, 208, this.buttonQuitter_Click);

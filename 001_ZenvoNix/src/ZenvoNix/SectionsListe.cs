@@ -53,7 +53,8 @@ namespace ZenvoNix
 
 		private void buttonSupprimer_Click(object sender, EventArgs e)
 		{
-			if (this.dataGrid.CurrentRowIndex >= 0)
+			// Mono's grid reports row 0 even when the table is empty.
+			if (this.dataGrid.CurrentRowIndex >= 0 && this.dataGrid.CurrentRowIndex < ((DataTable)this.dataGrid.DataSource).Rows.Count)
 			{
 				// Grid column 1 is libelle_long, so every row sharing that label is deleted.
 				this.OAccesBDLocal.doREQ_ACT("DELETE FROM " + this.sTable + " WHERE libelle_long=@p0", this.dataGrid[this.dataGrid.CurrentRowIndex, 1].ToString());
