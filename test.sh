@@ -7,6 +7,8 @@ dotnet build
 bash db.sh zenvonix_test --fresh
 runner=${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe
 export HOME=$(mktemp -d) MONO_IOMAP=all
-mono "$runner" bin/Bibliotheques.Tests.dll -noshadow
-# The program's tests run in a process of their own: one Form1 for the whole run.
-mono "$runner" bin/ZenvoNix.Tests.dll -noshadow
+bin=$PWD/bin
+cd "$HOME"
+mono "$runner" "$bin/Bibliotheques.Tests.dll" -noshadow
+# The program's tests run in a process of their own: one Form1 for the whole run, started from HOME.
+mono "$runner" "$bin/ZenvoNix.Tests.dll" -noshadow

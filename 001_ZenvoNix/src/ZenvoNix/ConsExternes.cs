@@ -227,6 +227,9 @@ namespace ZenvoNix
 
 		private void buttonQuitter_Click(object sender, EventArgs e)
 		{
+			// Ends ShowDialog as Cancel: under Mono a modal dialog that is only hidden leaves the
+			// main window disabled.
+			base.DialogResult = DialogResult.Cancel;
 			base.Hide();
 		}
 

@@ -100,11 +100,14 @@ namespace ZenvoNix
 			this.OEtatLocal.bPublic = this.checkBoxDGF.Checked;
 			this.OEtatLocal.bPlateauMedTec = this.checkBoxPlateau.Checked;
 			this.OEtatLocal.bPartiel = this.checkBoxPartiel.Checked;
-			base.Hide();
+			this.buttonQuitter_Click(sender, e);
 		}
 
 		private void buttonQuitter_Click(object sender, EventArgs e)
 		{
+			// Mono's Hide alone ends a modal dialog but leaves the main window disabled; a dialog
+			// result ends it cleanly.
+			base.DialogResult = DialogResult.Cancel;
 			base.Hide();
 		}
 		#endregion

@@ -1,6 +1,5 @@
 using QUATEVIA.API.PP.UTILS.BD;
 using System;
-using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -72,6 +71,9 @@ namespace ZenvoNix
 
 		private void buttonQuitter_Click(object sender, EventArgs e)
 		{
+			// Mono's Hide alone ends a modal dialog but leaves the main window disabled; a dialog
+			// result ends it cleanly.
+			base.DialogResult = DialogResult.Cancel;
 			base.Hide();
 		}
 		#endregion
