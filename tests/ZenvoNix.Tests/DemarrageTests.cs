@@ -26,4 +26,10 @@ public class DemarrageTests
 		Assert.Equal(1L, P.BD.doREQ_SEL("SELECT COUNT(*) FROM IDENTIFICATION"));
 		Assert.Equal("Clinique du test", P.BD.doREQ_SEL("SELECT raison_sociale FROM IDENTIFICATION"));
 	}
+
+	[Fact]
+	public void LeManuelQueLeMenuAideOuvreEstLivre()
+	{
+		Assert.StartsWith("%PDF", File.ReadAllText(Etat.sPathApplication + "\\doc\\Manuel.pdf"));
+	}
 }

@@ -15,7 +15,7 @@ public class Programme : IDisposable
 {
 	public Form1 Fenetre;
 	public AccesBD BD;
-	public string Documents = Etat.sPathFichiers;
+	private Thread ui;
 
 	public Programme()
 	{
@@ -23,7 +23,7 @@ public class Programme : IDisposable
 		Etat.sPathApplication = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
 		Exception erreur = null;
 		ManualResetEvent pret = new ManualResetEvent(false);
-		Thread ui = new Thread(() =>
+		ui = new Thread(() =>
 		{
 			try { Fenetre = new Form1(); }
 			catch (Exception e) { erreur = e; pret.Set(); return; }
@@ -99,9 +99,11 @@ public class Programme : IDisposable
 		throw new TimeoutException("la condition attendue n'arrive pas");
 	}
 
+	/// <summary>The user leaves with Quitter, which ends the program.</summary>
 	public void Dispose()
 	{
-		Sur(() => Fenetre.Dispose());
+		Clique(Fenetre, "buttonQuitter");
+		Assert.True(ui.Join(30000), "Quitter ne ferme pas le programme");
 	}
 }
 
