@@ -22,7 +22,8 @@ namespace ePOP
 			try
 			{
 				// The path was written with '\' separators: they become '/' to open it here.
-				string sNomfic=sLitNomfic(AppDomain.CurrentDomain.BaseDirectory+"epop.ini").Replace('\\','/');
+				// StartupPath is the program's own folder however it was started, a path ending in '\e-POP.exe' included.
+				string sNomfic=sLitNomfic(Path.Combine(Application.StartupPath,"epop.ini")).Replace('\\','/');
 				ajouteLigne(sNomfic);
 				using (ZipFile OArchive=new ZipFile(sNomfic))
 				{
@@ -42,6 +43,8 @@ namespace ePOP
 						}
 					}
 				}
+				// The title names the archive once it is read whole.
+				this.Text="e-POP - "+Path.GetFileName(sNomfic);
 			}
 			catch (Exception e)
 			{

@@ -50,6 +50,22 @@ public class ExportTests
 		Assert.False(File.Exists(Etat.sRepExportAramis + "SA_ZENVONIX.TXT"));
 	}
 
+	/// <summary>The e-POP that the program started: the child of this process that runs e-POP.exe.</summary>
+	static Process EpopLance()
+	{
+		foreach (Process p in Process.GetProcesses())
+		{
+			try
+			{
+				string sParent = File.ReadAllText("/proc/" + p.Id + "/stat").Split(')')[1].Split(' ')[2];
+				if (sParent == Process.GetCurrentProcess().Id.ToString() && File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("e-POP.exe"))
+					return p;
+			}
+			catch (IOException) { }
+		}
+		return null;
+	}
+
 	[Fact]
 	public void AjoutEpopEcritLesFichiersEtLArchivePuisLanceEpop()
 	{
@@ -66,8 +82,14 @@ public class ExportTests
 		P.Clique(oExplorateur, "buttonValidation");
 
 		Programme.Attendre(() => File.Exists(sEpop + "/epop.ini") && File.ReadAllText(sEpop + "/epop.ini").Contains("zenvonix.zip"));
-		// The e-POP stand-in started: close it.
-		Programme.Attendre(() => { Process p = Process.Start("pkill", "-f e-POP.exe"); p.WaitForExit(); return p.ExitCode == 0; });
+		Process oEpop = null;
+		Programme.Attendre(() => (oEpop = EpopLance()) != null);
+		try
+		{
+			// e-POP's title names the archive once it has read it from its epop.ini.
+			Programme.Attendre(() => { Process p = Process.Start(new ProcessStartInfo("xdotool", "search --name \"^e-POP - zenvonix.zip$\"") { UseShellExecute = false, RedirectStandardOutput = true }); p.WaitForExit(); return p.ExitCode == 0; });
+		}
+		finally { oEpop.Kill(); oEpop.WaitForExit(); }
 		foreach (string sFichier in tFichiers)
 			Assert.True(File.Exists(Etat.sRepEpmsi + "123456789.2007.12." + sFichier), sFichier);
 		Assert.StartsWith("931111;SAC 931111;Médecine générale;", File.ReadAllLines(Etat.sRepEpmsi + "123456789.2007.12.SAC_RESID")[0]);
