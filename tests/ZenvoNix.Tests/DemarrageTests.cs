@@ -1,5 +1,7 @@
 using System.Configuration;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 using ZenvoNix;
 
@@ -25,6 +27,34 @@ public class DemarrageTests
 		P.BD.CreateDB(Etat.sPathApplication + "\\ressources\\");
 		Assert.Equal(1L, P.BD.doREQ_SEL("SELECT COUNT(*) FROM IDENTIFICATION"));
 		Assert.Equal("Clinique du test", P.BD.doREQ_SEL("SELECT raison_sociale FROM IDENTIFICATION"));
+	}
+
+	/// <summary>The visible windows whose title matches, as xdotool finds them.</summary>
+	static string[] Fenetres(string sTitre)
+	{
+		Process p = Process.Start(new ProcessStartInfo("xdotool", "search --onlyvisible --name \"" + sTitre + "\"") { UseShellExecute = false, RedirectStandardOutput = true });
+		string sSortie = p.StandardOutput.ReadToEnd();
+		p.WaitForExit();
+		return sSortie.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+	}
+
+	[Fact]
+	public void QuitterFermeLeProgramme()
+	{
+		// The program started as the user starts it, on a window of its own beside the tests' one.
+		string[] tAvant = Fenetres("^Quitter$");
+		Process oProgramme = Process.Start(new ProcessStartInfo("bash", "\"" + Etat.sPathApplication + "/../run.sh\"") { UseShellExecute = false });
+		try
+		{
+			string[] tQuitter = null;
+			Programme.Attendre(() => (tQuitter = Fenetres("^Quitter$").Except(tAvant).ToArray()).Length > 0);
+			Process.Start("xdotool", "mousemove --window " + tQuitter[0] + " 10 10 click 1").WaitForExit();
+			Assert.True(oProgramme.WaitForExit(30000), "Quitter ne ferme pas le programme");
+		}
+		finally
+		{
+			if (!oProgramme.HasExited) oProgramme.Kill();
+		}
 	}
 
 	[Fact]

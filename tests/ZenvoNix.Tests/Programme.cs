@@ -16,6 +16,7 @@ public class Programme : IDisposable
 	public Form1 Fenetre;
 	public AccesBD BD;
 	private Thread ui;
+	private ApplicationContext contexte;
 
 	public Programme()
 	{
@@ -28,7 +29,9 @@ public class Programme : IDisposable
 			try { Fenetre = new Form1(); }
 			catch (Exception e) { erreur = e; pret.Set(); return; }
 			Fenetre.Shown += (s, e) => pret.Set();
-			Application.Run(Fenetre);
+			// As Application.Run(Fenetre), with its context kept to end the loop at the end of the run.
+			contexte = new ApplicationContext(Fenetre);
+			Application.Run(contexte);
 		});
 		ui.SetApartmentState(ApartmentState.STA);
 		ui.IsBackground = true;
@@ -48,7 +51,18 @@ public class Programme : IDisposable
 	public void Sur(Action a) { Fenetre.Invoke(a); }
 
 	/// <summary>Clicks a button of the window and waits for its handler to end.</summary>
-	public void Clique(Form f, string sBouton) { Sur(() => ((Button)Champ(f, sBouton)).PerformClick()); }
+	public void Clique(Form f, string sBouton) { Clique(f, () => (Button)Champ(f, sBouton)); }
+
+	/// <summary>
+	/// When the click hides a dialog, also waits for its ShowDialog to return: Mono runs an Invoke
+	/// inside the dialog's wait for its next message, so the dialog's loop ends only after the click,
+	/// and a click sent before that would reach the main window while it is still disabled.
+	/// </summary>
+	void Clique(Form f, Func<Button> bouton)
+	{
+		Sur(() => bouton().PerformClick());
+		Attendre(() => Sur(() => f.Visible || !f.Modal));
+	}
 
 	/// <summary>Clicks a button whose handler opens a window; returns at once.</summary>
 	public void CliqueSansAttendre(Form f, string sBouton) { Fenetre.BeginInvoke((Action)(() => ((Button)Champ(f, sBouton)).PerformClick())); }
@@ -70,8 +84,7 @@ public class Programme : IDisposable
 	{
 		Form f = Attend(x => x.GetType().Name == "MessageBoxForm");
 		string sTexte = Sur(() => (string)Champ(f, "msgbox_text"));
-		Sur(() => f.Controls.OfType<Button>().First().PerformClick());
-		Sur(() => { });
+		Clique(f, () => f.Controls.OfType<Button>().First());
 		return sTexte;
 	}
 
@@ -99,11 +112,15 @@ public class Programme : IDisposable
 		throw new TimeoutException("la condition attendue n'arrive pas");
 	}
 
-	/// <summary>The user leaves with Quitter, which ends the program.</summary>
+	/// <summary>
+	/// Ends the message loop with a quit message to the main window while it still stands: under
+	/// Mono, the one that Quitter's Dispose posts is lost now and then when the window is gone first
+	/// (DemarrageTests tests Quitter in a program of its own).
+	/// </summary>
 	public void Dispose()
 	{
-		Clique(Fenetre, "buttonQuitter");
-		Assert.True(ui.Join(30000), "Quitter ne ferme pas le programme");
+		Sur(() => contexte.ExitThread());
+		Assert.True(ui.Join(30000), "la boucle de messages ne s'arrête pas");
 	}
 }
 
