@@ -55,8 +55,8 @@ public class Programme : IDisposable
 
 	/// <summary>
 	/// When the click hides a dialog, also waits for its ShowDialog to return: Mono runs an Invoke
-	/// inside the dialog's wait for its next message, so the dialog's loop ends only after the click,
-	/// and a click sent before that would reach the main window while it is still disabled.
+	/// inside the dialog's wait for its next message, so the dialog's loop ends only after it, and a
+	/// click sent before that would run inside that loop, before the code that follows ShowDialog.
 	/// </summary>
 	void Clique(Form f, Func<Button> bouton)
 	{
@@ -113,9 +113,9 @@ public class Programme : IDisposable
 	}
 
 	/// <summary>
-	/// Ends the message loop with a quit message to the main window while it still stands: under
-	/// Mono, the one that Quitter's Dispose posts is lost now and then when the window is gone first
-	/// (DemarrageTests tests Quitter in a program of its own).
+	/// Ends the message loop with a quit message to the main window while it still stands: in this
+	/// process, Mono now and then drops the one that Quitter's Dispose posts, as the window is already
+	/// gone when it comes (DemarrageTests tests Quitter on the program started as run.sh starts it).
 	/// </summary>
 	public void Dispose()
 	{
