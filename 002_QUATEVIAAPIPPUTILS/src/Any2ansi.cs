@@ -27,10 +27,11 @@ namespace QUATEVIA.API.PP.UTILS
 				try
 				{
 					StreamWriter sw = new StreamWriter(sFicSor, false, Encoding.Default);
+					StreamWriter sl = null;
 
 					try
 					{
-						StreamWriter sl = new StreamWriter(sFicLog, false, Encoding.Default);
+						sl = new StreamWriter(sFicLog, false, Encoding.Default);
 
 						String l = null;
 
@@ -73,9 +74,10 @@ namespace QUATEVIA.API.PP.UTILS
 					}
 					finally
 					{
-						// The output writer is closed here on every path, so a return code of 3
-						// still flushes what was already written.
+						// The output and log writers are closed here on every path, so a return
+						// code of 3 still flushes what was already written.
 						sw.Close();
+						if (sl != null) sl.Close();
 					}
 				}
 				catch
@@ -106,10 +108,11 @@ namespace QUATEVIA.API.PP.UTILS
 			try
 			{
 				StreamReader sr = new StreamReader(sFicEnt, Encoding.Default);
+				StreamWriter sw = null;
 				
 				try
 				{
-					StreamWriter sw = new StreamWriter(sFicSor, false, Encoding.Default);
+					sw = new StreamWriter(sFicSor, false, Encoding.Default);
 
 					String l = null;
 
@@ -127,6 +130,8 @@ namespace QUATEVIA.API.PP.UTILS
 				finally
 				{
 					sr.Close();
+					// Closed on an error too, so what was already copied is written.
+					if (sw != null) sw.Close();
 				}
 			}
 			catch

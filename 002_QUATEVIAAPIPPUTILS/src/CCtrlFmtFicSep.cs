@@ -369,8 +369,8 @@ namespace QUATEVIA.API.PP.UTILS
 		public bool ValidFic( string sNomFic, string dDateDebRef, string dDateFinRef, string sRepBaseRef, string sFicLog, string sFicSor, out int iNbLu, out int iNbOK, out int iNbKO)
 		{
 			string sEnrLu = "";
-			StreamReader srFicEnt;
-			StreamWriter swFicLog, swFicSor;
+			StreamReader srFicEnt = null;
+			StreamWriter swFicLog = null, swFicSor = null;
 			
 			bool bRes = true;
 			bool bEnrOK = true;
@@ -416,8 +416,11 @@ namespace QUATEVIA.API.PP.UTILS
 			}
 			catch(Exception e)
 			{
-				// Rethrowing this way resets the stack trace; the streams are not closed on this
-				// path.
+				// The streams are closed first, so the files are not left open and the lines
+				// already checked stay written; rethrowing this way resets the stack trace.
+				if (swFicSor != null) swFicSor.Close();
+				if (swFicLog != null) swFicLog.Close();
+				if (srFicEnt != null) srFicEnt.Close();
 				throw e;
 
 			}
@@ -426,8 +429,8 @@ namespace QUATEVIA.API.PP.UTILS
 		public bool ValidFic( string sNomFic, string sRepBaseRef, string sFicLog, string sFicSor, out int iNbLu, out int iNbOK, out int iNbKO)
 		{
 			string sEnrLu = "";
-			StreamReader srFicEnt;
-			StreamWriter swFicLog, swFicSor;
+			StreamReader srFicEnt = null;
+			StreamWriter swFicLog = null, swFicSor = null;
 			
 			bool bRes = true;
 			bool bEnrOK = true;
@@ -470,6 +473,9 @@ namespace QUATEVIA.API.PP.UTILS
 			}
 			catch(Exception e)
 			{
+				if (swFicSor != null) swFicSor.Close();
+				if (swFicLog != null) swFicLog.Close();
+				if (srFicEnt != null) srFicEnt.Close();
 				throw e;
 
 			}
@@ -478,8 +484,8 @@ namespace QUATEVIA.API.PP.UTILS
 		public bool ValidFic( string sNomFic, char sCharSep, string sRepBaseRef, string sFicLog, string sFicSor, out int iNbLu, out int iNbOK, out int iNbKO)
 		{
 			string sEnrLu = "";
-			StreamReader srFicEnt;
-			StreamWriter swFicLog, swFicSor;
+			StreamReader srFicEnt = null;
+			StreamWriter swFicLog = null, swFicSor = null;
 			
 			bool bRes = true;
 			bool bEnrOK = true;
@@ -522,6 +528,9 @@ namespace QUATEVIA.API.PP.UTILS
 			}
 			catch(Exception e)
 			{
+				if (swFicSor != null) swFicSor.Close();
+				if (swFicLog != null) swFicLog.Close();
+				if (srFicEnt != null) srFicEnt.Close();
 				throw e;
 
 			}
@@ -610,8 +619,8 @@ namespace QUATEVIA.API.PP.UTILS
                         if (fmt.TailleRefCtl != -1)
                         {
                             // Only the first TailleRefCtl characters are compared; a shorter value
-                            // makes Substring throw.
-                            bRes = IsValDansRef(sValChamp.Substring(0, fmt.TailleRefCtl), sRepBaseRef + "\\" + fmt.RefCtl);
+                            // is rejected.
+                            bRes = sValChamp.Length >= fmt.TailleRefCtl && IsValDansRef(sValChamp.Substring(0, fmt.TailleRefCtl), sRepBaseRef + "\\" + fmt.RefCtl);
                         }
                         else
                         {

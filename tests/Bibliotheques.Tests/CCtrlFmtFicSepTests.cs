@@ -83,10 +83,38 @@ namespace Bibliotheques.Tests
 		}
 
 		[Fact]
-		public void FichiersManquants_Exception()
+		public void FormatManquant_Exception()
 		{
 			Assert.Throws<FileNotFoundException>(() => new CCtrlFmtFicSep(Path.Combine(sRep, "absent.fmt")));
-			Assert.Throws<FileNotFoundException>(() => oCtl.ValidFic(Fic("ent.txt", ENR), Path.Combine(sRep, "absent"), sLog, sSor, out iNbLu, out iNbOK, out iNbKO));
+		}
+
+		// A missing reference file stops the validation of the file (0: fixed width, 1: with the
+		// period, 2: separated); the log is closed with the line rejected before it.
+		[Theory]
+		[InlineData(0)]
+		[InlineData(1)]
+		[InlineData(2)]
+		public void ReferenceManquante_ExceptionEtJournalEcrit(int iForme)
+		{
+			string sAbsent = Path.Combine(sRep, "absent");
+			string sEnt = Fic("ent.txt", "ABC", iForme == 2 ? "ABC;123456789;01012024;31122024" : ENR);
+			Assert.Throws<FileNotFoundException>(() => iForme == 0 ? oCtl.ValidFic(sEnt, sAbsent, sLog, sSor, out iNbLu, out iNbOK, out iNbKO)
+				: iForme == 1 ? oCtl.ValidFic(sEnt, "01012024", "31122024", sAbsent, sLog, sSor, out iNbLu, out iNbOK, out iNbKO)
+				: oCtl.ValidFic(sEnt, ';', sAbsent, sLog, sSor, out iNbLu, out iNbOK, out iNbKO));
+			Assert.StartsWith("[Ligne 1][ABC]", File.ReadAllText(sLog));
+		}
+
+		// With taillectl, only the value's first characters are looked up; a shorter value is rejected.
+		[Fact]
+		public void ValidFic_PrefixeReference_ValeurCourteRejetee()
+		{
+			CCtrlFmtFicSep oCtlPrefixe = new CCtrlFmtFicSep(Fic("p.fmt", "<format libelle=\"Prefixe\" code=\"P\">", "<champ libelle=\"finess\">",
+				"<taille>9</taille>", "<typectl>ref</typectl>", "<refctl taillectl=\"3\">prefixes.xml</refctl>", "<cadrage>exact</cadrage>", "</champ>", "</format>"));
+			Fic("prefixes.xml", "<codes>", "<code>123</code>", "</codes>");
+			Assert.False(oCtlPrefixe.ValidFic(Fic("ent.txt", "12", "123456789"), ';', sRep, sLog, sSor, out iNbLu, out iNbOK, out iNbKO));
+			Assert.Equal(new[] { 2, 1, 1 }, new[] { iNbLu, iNbOK, iNbKO });
+			Assert.Equal(new[] { "123456789" }, File.ReadAllLines(sSor));
+			Assert.Contains("12 n'est pas une valeur autorisee.", File.ReadAllText(sLog));
 		}
 	}
 }
