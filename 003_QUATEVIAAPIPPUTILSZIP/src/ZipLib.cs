@@ -130,6 +130,7 @@ namespace QUATEVIA.API.PP.UTILS.ZIP
 				return false;
 			}
 			ICSharpCode.SharpZipLib.Zip.ZipInputStream s=new ICSharpCode.SharpZipLib.Zip.ZipInputStream(System.IO.File.OpenRead(sZipFileName));
+			System.IO.FileStream streamWriter = null;
 			try
 			{
 				if(sPassWord!=string.Empty)
@@ -148,7 +149,7 @@ namespace QUATEVIA.API.PP.UTILS.ZIP
 					// Directory entries have an empty file name and are skipped.
 					if (fileName != String.Empty)
 					{
-						System.IO.FileStream streamWriter = System.IO.File.Create(sOutputFolder+"\\"+fileName);
+						streamWriter = System.IO.File.Create(sOutputFolder+"\\"+fileName);
 						int size = 8192; 
 						byte[] data = new byte[8192]; 
 						while (true)
@@ -166,12 +167,19 @@ namespace QUATEVIA.API.PP.UTILS.ZIP
 							}
 						}
 						streamWriter.Close();
+						streamWriter = null;
 					}
 				}
 				return true;
 			}
 			catch
 			{
+				// A wrong password or a corrupt entry leaves neither an open nor a partial file.
+				if (streamWriter != null)
+				{
+					streamWriter.Close();
+					System.IO.File.Delete(streamWriter.Name);
+				}
 				return false;
 			}
 			finally

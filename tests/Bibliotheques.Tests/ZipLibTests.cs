@@ -42,6 +42,7 @@ namespace Bibliotheques.Tests
 		{
 			Assert.True(oZip.ZipFiles(new[] { Path.Combine(sRep, "src", "a.txt") }, sZip, "secret"));
 			Assert.False(oZip.UnZipFile(sZip, sExtrait, sMdp));
+			Assert.False(File.Exists(Path.Combine(sExtrait, "a.txt")));
 		}
 
 		// A missing input leaves no archive behind; a missing archive is not unzipped.
