@@ -1,4 +1,6 @@
 using System.Data;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -26,6 +28,13 @@ public class DialoguesTests
 		Programme.Attendre(() => P.Sur(() => ((Button)Programme.Champ(P.Fenetre, "buttonBudgetsAnnexes")).Enabled == bExDGF));
 	}
 
+	/// <summary>Moves the mouse over a control of the window, and clicks it, with xdotool, as the user does.</summary>
+	void Souris(Form f, string sControle, bool bClic)
+	{
+		Point pt = P.Sur(() => ((Control)Programme.Champ(f, sControle)).PointToScreen(new Point(5, 5)));
+		Process.Start("xdotool", "mousemove " + pt.X + " " + pt.Y + (bClic ? " click 1" : "")).WaitForExit();
+	}
+
 	[Fact]
 	public void UneIdentificationExDGFOuvreLesBudgetsAnnexesEtLesConsultationsExternes()
 	{
@@ -37,8 +46,12 @@ public class DialoguesTests
 
 		P.CliqueSansAttendre(P.Fenetre, "buttonConsExt");
 		Form f = P.Attend(x => x is ConsExternes);
-		P.Clique(f, "buttonAjouterBudgets");
-		Assert.Equal(1, P.Sur(() => ((DataTable)((DataGrid)Programme.Champ(f, "dataGridConsExternes")).DataSource).Rows.Count));
+		// The user types into the list, then clicks Ajouter: the entry chosen is added.
+		P.Sur(() => ((ComboBox)Programme.Champ(f, "comboBox2")).Focus());
+		Souris(f, "buttonQuitter", false);
+		Process.Start("xdotool", "type --delay 50 Autre").WaitForExit();
+		Souris(f, "buttonAjouterBudgets", true);
+		Programme.Attendre(() => P.Sur(() => ((DataTable)((DataGrid)Programme.Champ(f, "dataGridConsExternes")).DataSource).Rows.Count) == 1);
 		P.Clique(f, "buttonQuitter");
 	}
 

@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -78,6 +79,13 @@ public class ExportTests
 		P.CliqueSansAttendre(P.Fenetre, "buttonAjoutePOP");
 		Assert.Contains("répertoire par défaut", P.Message());
 		Form oExplorateur = P.Attend(f => f is Explorateur);
+		// A drive that is not ready, such as a lost network drive, is told and the folder list stays.
+		P.Fenetre.BeginInvoke((Action)(() =>
+		{
+			ComboBox oLecteurs = (ComboBox)Programme.Champ(oExplorateur, "driveListBox2");
+			oLecteurs.SelectedIndex = oLecteurs.Items.Add("/absent/");
+		}));
+		Assert.Contains("n'est pas prêt", P.Message());
 		P.Sur(() => ((Microsoft.VisualBasic.Compatibility.VB6.DirListBox)Programme.Champ(oExplorateur, "dirListBox2")).Path = sEpop);
 		P.Clique(oExplorateur, "buttonValidation");
 

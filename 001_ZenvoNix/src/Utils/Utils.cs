@@ -22,16 +22,18 @@ namespace Utils
 			{
 				// Encoding.Default is the machine's ANSI code page, so the bytes written depend on
 				// the system locale.
-				System.IO.StreamWriter f    = new System.IO.StreamWriter(sNomFichier,false, System.Text.Encoding.Default);
-			
-				for (int i=0;i<donnees.Length;i++)
-					{
-						f.Write(donnees[i]);
-						if (i!= donnees.Length - 1)
-							f.Write(";") ;
-					}
+				// The file is closed on a failed write too.
+				using (System.IO.StreamWriter f    = new System.IO.StreamWriter(sNomFichier,false, System.Text.Encoding.Default))
+				{
+					for (int i=0;i<donnees.Length;i++)
+						{
+							f.Write(donnees[i]);
+							if (i!= donnees.Length - 1)
+								f.Write(";") ;
+						}
 
-				f.Close();	
+					f.Close();	
+				}
 			}
 				catch(Exception e)	
 			{

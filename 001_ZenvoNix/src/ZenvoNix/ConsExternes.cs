@@ -172,6 +172,7 @@ namespace ZenvoNix
 			this.dataGridTextBoxColumn5.ReadOnly = true;
 			this.dataGridTextBoxColumn5.Width = 370;
 			this.comboBox2.BackColor = Color.LemonChiffon;
+			this.comboBox2.DropDownStyle = ComboBoxStyle.DropDownList;
 			this.comboBox2.ForeColor = Color.MidnightBlue;
 			this.comboBox2.Location = new Point(128, 160);
 			this.comboBox2.Name = "comboBox2";

@@ -157,8 +157,17 @@ namespace ZenvoNix
 
 		private void driveListBox2_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// A new drive moves the folder list to that drive; the label follows.
-			dirListBox2.Path = driveListBox2.Drive;
+			// A new drive moves the folder list to that drive; the label follows. A drive that is
+			// not ready (an empty reader, a lost network drive) is told, and the list stays.
+			try
+			{
+				dirListBox2.Path = driveListBox2.Drive;
+			}
+			catch
+			{
+				MessageBox.Show("Le lecteur "+driveListBox2.Drive+" n'est pas prêt","Avertissement",MessageBoxButtons.OK,MessageBoxIcon.Warning);
+				return;
+			}
 			label1.Text = dirListBox2.Path;
 			dirListBox2.Refresh();
 		}

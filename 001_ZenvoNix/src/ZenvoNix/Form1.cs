@@ -640,8 +640,7 @@ namespace ZenvoNix
 			{
 				if (sType=="SAC")
 				{
-					// A type code outside 0..4 keeps the suffix from the previous row, because
-					// sComplement is not reset between rows.
+					// A type code outside 0..4 gets no suffix.
 					switch(dt.Rows[i][2].ToString())
 					{
 						case "0":
@@ -658,6 +657,9 @@ namespace ZenvoNix
 							break;
 						case "4":
 							sComplement=" (H Indif.)";
+							break;
+						default:
+							sComplement="";
 							break;
 					}
 					SW.WriteLine(dt.Rows[i][0].ToString()+";"+sType+";"+dt.Rows[i][1].ToString()+sComplement);
@@ -1142,6 +1144,13 @@ namespace ZenvoNix
 			}
 			catch(Exception ErrGenerale)
 			{
+				// A missing sheet or a failing step closes Excel here; a step that throws bdef has
+				// closed it already.
+				if (excelApp!=null && ErrGenerale!=bdef)
+				{
+					excelApp.Workbooks.Close();
+					excelApp.Quit();
+				}
 				this.Cursor=Cursors.Default;
 				MessageBox.Show(ErrGenerale.Message);
 			}
@@ -1250,6 +1259,9 @@ namespace ZenvoNix
 			}
 			catch(Exception ErrGenerale)
 			{
+				// Excel is closed on a failure too, as on success.
+				excelApp.Workbooks.Close();
+				excelApp.Quit();
 				statusBar1.Text="Génération impossible";
 				this.Cursor=Cursors.Default;
 				MessageBox.Show(ErrGenerale.Message);
@@ -1317,7 +1329,7 @@ namespace ZenvoNix
 			}
 			if (dt.Rows.Count<80)
 			{
-				ExcelPerso.EffaceZone(feuille,12,22,dt.Rows.Count+105,184);
+				ExcelPerso.EffaceZone(feuille,12,33,dt.Rows.Count+105,184);
 				ExcelPerso.MasquerColonnes(feuille,10,33,dt.Rows.Count+105,184);
 			}
 
@@ -1336,7 +1348,7 @@ namespace ZenvoNix
 			}
 			if (dt.Rows.Count<20)
 			{
-				ExcelPerso.EffaceZone(feuille,12,22,dt.Rows.Count+185,204);
+				ExcelPerso.EffaceZone(feuille,12,24,dt.Rows.Count+185,204);
 				ExcelPerso.MasquerColonnes(feuille,10,33,dt.Rows.Count+185,204);
 			}
 
@@ -1370,6 +1382,10 @@ namespace ZenvoNix
 			if (OEtat.bPartiel)
 			{
 				feuille.Cells[5,3]="Etablissement partiel";
+			}
+			else
+			{
+				feuille.Cells[5,3]="";
 			}
 			PositionneAuto(feuille,8,1);
 			feuille.Protect(sPassword, M, M, M, M, M, M
