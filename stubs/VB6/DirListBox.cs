@@ -15,15 +15,17 @@ namespace Microsoft.VisualBasic.Compatibility.VB6
 		}
 
 		/// <summary>
-		/// Setting it lists the folder's subfolders, sorted, after ".." when it has a parent.
+		/// Setting it lists the folder's subfolders, sorted, after ".." when it has a parent; a folder
+		/// that cannot be read throws and leaves the list as it was.
 		/// </summary>
 		public string Path
 		{
 			get { return sPath; }
 			set
 			{
-				sPath=System.IO.Path.GetFullPath(value);
-				string[] tDossiers=Directory.GetDirectories(sPath);
+				string sChemin=System.IO.Path.GetFullPath(value);
+				string[] tDossiers=Directory.GetDirectories(sChemin);
+				sPath=sChemin;
 				Array.Sort(tDossiers,StringComparer.OrdinalIgnoreCase);
 				Items.Clear();
 				if (Directory.GetParent(sPath)!=null)

@@ -47,6 +47,7 @@ public class DialoguesTests
 		P.CliqueSansAttendre(P.Fenetre, "buttonConsExt");
 		Form f = P.Attend(x => x is ConsExternes);
 		// The user types into the list, then clicks Ajouter: the entry chosen is added.
+		// The keys go to the list that has the focus, with the mouse over the dialog.
 		P.Sur(() => ((ComboBox)Programme.Champ(f, "comboBox2")).Focus());
 		Souris(f, "buttonQuitter", false);
 		Process.Start("xdotool", "type --delay 50 Autre").WaitForExit();

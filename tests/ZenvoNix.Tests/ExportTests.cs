@@ -79,14 +79,17 @@ public class ExportTests
 		P.CliqueSansAttendre(P.Fenetre, "buttonAjoutePOP");
 		Assert.Contains("répertoire par défaut", P.Message());
 		Form oExplorateur = P.Attend(f => f is Explorateur);
+		var oDossiers = (Microsoft.VisualBasic.Compatibility.VB6.DirListBox)Programme.Champ(oExplorateur, "dirListBox2");
 		// A drive that is not ready, such as a lost network drive, is told and the folder list stays.
+		string sAvant = P.Sur(() => oDossiers.Path);
 		P.Fenetre.BeginInvoke((Action)(() =>
 		{
 			ComboBox oLecteurs = (ComboBox)Programme.Champ(oExplorateur, "driveListBox2");
 			oLecteurs.SelectedIndex = oLecteurs.Items.Add("/absent/");
 		}));
 		Assert.Contains("n'est pas prêt", P.Message());
-		P.Sur(() => ((Microsoft.VisualBasic.Compatibility.VB6.DirListBox)Programme.Champ(oExplorateur, "dirListBox2")).Path = sEpop);
+		Assert.Equal(sAvant, P.Sur(() => oDossiers.Path));
+		P.Sur(() => oDossiers.Path = sEpop);
 		P.Clique(oExplorateur, "buttonValidation");
 
 		Programme.Attendre(() => File.Exists(sEpop + "/epop.ini") && File.ReadAllText(sEpop + "/epop.ini").Contains("zenvonix.zip"));
