@@ -256,7 +256,7 @@ namespace ZenvoNix
 			this.buttonConsExt.Size = new System.Drawing.Size(96, 48);
 			this.buttonConsExt.TabIndex = 5;
 			this.buttonConsExt.Text = "Consultations et soins externes";
-			this.buttonConsExt.Click += new System.EventHandler(this.buttonAutresActivites_Click);
+			this.buttonConsExt.Click += new System.EventHandler(this.buttonConsExt_Click);
 			// 
 			// buttonLogistiqueMedicale
 			// 
@@ -280,7 +280,7 @@ namespace ZenvoNix
 			this.buttonRealiserEtapesComptables.Size = new System.Drawing.Size(136, 32);
 			this.buttonRealiserEtapesComptables.TabIndex = 9;
 			this.buttonRealiserEtapesComptables.Text = "Génération du classeur";
-			this.buttonRealiserEtapesComptables.Click += new System.EventHandler(this.button10_Click);
+			this.buttonRealiserEtapesComptables.Click += new System.EventHandler(this.buttonRealiserEtapesComptables_Click);
 			// 
 			// buttonQuitter
 			// 
@@ -351,7 +351,7 @@ namespace ZenvoNix
 			this.buttonActivitesCliniques.Size = new System.Drawing.Size(96, 48);
 			this.buttonActivitesCliniques.TabIndex = 14;
 			this.buttonActivitesCliniques.Text = "Activités Cliniques hors MCO";
-			this.buttonActivitesCliniques.Click += new System.EventHandler(this.button1_Click);
+			this.buttonActivitesCliniques.Click += new System.EventHandler(this.buttonActivitesCliniques_Click);
 			// 
 			// panel1
 			// 
@@ -451,8 +451,8 @@ namespace ZenvoNix
 			Application.Run(new Form1());
 		}
 		#endregion
-		#region button10_Click(object sender, EventArgs e)
-		private void button10_Click(object sender, EventArgs e)
+		#region buttonRealiserEtapesComptables_Click(object sender, EventArgs e)
+		private void buttonRealiserEtapesComptables_Click(object sender, EventArgs e)
 		{
 			// Generation runs only when every consistency check in autoriseSaisie passes.
 			if (autoriseSaisie())
@@ -601,7 +601,7 @@ namespace ZenvoNix
 			OSAMXT.afficheDataGrid();
 			OSAMXT.ShowDialog();
 		}
-		private void buttonAutresActivites_Click(object sender, System.EventArgs e)
+		private void buttonConsExt_Click(object sender, System.EventArgs e)
 		{
 			OConsExternes.afficheDataGrid();
 			OConsExternes.ShowDialog();
@@ -616,7 +616,7 @@ namespace ZenvoNix
 			OMIG.afficheDataGrid();
 			OMIG.ShowDialog();
 		}
-		private void button1_Click(object sender, System.EventArgs e)
+		private void buttonActivitesCliniques_Click(object sender, System.EventArgs e)
 		{
 			OActivitesCliniques.afficheDataGrid();
 			OActivitesCliniques.ShowDialog();
