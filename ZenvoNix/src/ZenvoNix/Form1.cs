@@ -1439,24 +1439,24 @@ namespace ZenvoNix
 			#region Affectations hors MIG
 			
 			Excel._Worksheet feuille = (Excel._Worksheet)wb.Sheets["Phase III Affectations hors MIG"];
-			Excel._Worksheet feuille2 = (Excel._Worksheet)wb.Sheets["Modèle Phase III"];
+			Excel._Worksheet feuilleModele = (Excel._Worksheet)wb.Sheets["Modèle Phase III"];
 
 			feuille.Unprotect(sPassword );
 			// Column 196 of this sheet, rows 8 to 500, is refreshed from column 12 of the model
 			// sheet. Only the formatting is copied when the platform column is shown, and
 			// everything is copied when it is hidden.
-			Excel.Range feuille2Modele = (Excel.Range)feuille.get_Range(feuille.Cells[8,196],feuille.Cells[500,196]);
-			Excel.Range feuille2OldModele = (Excel.Range)feuille2.get_Range(feuille2.Cells[8,12],feuille2.Cells[500,12]);
+			Excel.Range colonnePlateau = (Excel.Range)feuille.get_Range(feuille.Cells[8,196],feuille.Cells[500,196]);
+			Excel.Range modelePlateau = (Excel.Range)feuilleModele.get_Range(feuilleModele.Cells[8,12],feuilleModele.Cells[500,12]);
 			
 			if (OEtat.bPlateauMedTec)
 			{
 				ExcelPerso.DemasquerColonnes(feuille,8,500,196,196);
-				ExcelPerso.CopieModele(feuille2OldModele,feuille2Modele);
+				ExcelPerso.CopieModele(modelePlateau,colonnePlateau);
 			}
 			else
 			{
 				ExcelPerso.MasquerColonnes(feuille,8,500,196,196);
-				ExcelPerso.CopieTout(feuille2OldModele,feuille2Modele);
+				ExcelPerso.CopieTout(modelePlateau,colonnePlateau);
 			}
 			
 			if (!OEtat.bPublic)
@@ -1519,11 +1519,11 @@ namespace ZenvoNix
 							, M, M, M, M, M, M, M, feuille.Protection.AllowFiltering, M)				; 
 			#endregion
 		}
-		private void UpdateFeuille(Excel._Worksheet feuille,Excel.Range modele,string sTable, string sChamps,int iDebutLigne,int iFinLigne,int iDebutColonne,int iFinColonne)
+		private void UpdateFeuille(Excel._Worksheet feuille,Excel.Range modele,string sTable, string sChamps,int iDebutColonne,int iFinColonne,int iDebutLigne,int iFinLigne)
 		{
 			feuille.Unprotect(sPassword );
-			Excel.Range feuilleDestination;
-			Excel.Range feuilleDestination2;
+			Excel.Range plageSource;
+			Excel.Range plageDestination;
 
 			DataTable dt = OAccesBD.doREQ_SEL_DT("SELECT "+sChamps+" FROM "+sTable,sTable);
 			// Making the first selected field the primary key is what lets Rows.Find look up
@@ -1542,12 +1542,12 @@ namespace ZenvoNix
 				
 			// Every column in the range is unhidden first, so a column hidden by an earlier run
 			// can be reused when the number of codes grows.
-			ExcelPerso.DemasquerColonnes(feuille,8,500,iDebutLigne,iFinLigne);
+			ExcelPerso.DemasquerColonnes(feuille,8,500,iDebutColonne,iFinColonne);
 
-			// Scans the header columns from iDebutLigne to iFinLigne. Despite the parameter names,
-			// the loop index is a column number. Row 9 holds the section code and row 8 its label.
+			// Scans the header columns from iDebutColonne to iFinColonne. Row 9 holds the section
+			// code and row 8 its label.
 			// The scan stops at the first column whose code cell shows empty text.
-			for (int i=iDebutLigne;i<=iFinLigne;i++)
+			for (int i=iDebutColonne;i<=iFinColonne;i++)
 			{
 				bool bfind=false;
 				if (((feuille.get_Range(feuille.Cells[9,i],feuille.Cells[9,i])).Text).ToString()=="")
@@ -1578,21 +1578,21 @@ namespace ZenvoNix
 				// 12 is cleared and column 11 is checked again.
 				if (!bfind)
 				{
-					if (i!=iFinLigne)
+					if (i!=iFinColonne)
 					{
-						feuilleDestination=feuille.get_Range(feuille.Cells[iDebutColonne,i+1],feuille.Cells[iFinColonne,iFinLigne]);
-						feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutColonne,i],feuille.Cells[iFinColonne,iFinLigne-1]);
-						ExcelPerso.CopieTout(feuilleDestination,feuilleDestination2);
-						feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutColonne,iFinLigne],feuille.Cells[iFinColonne,iFinLigne]);
-						feuilleDestination2.ClearContents();	
+						plageSource=feuille.get_Range(feuille.Cells[iDebutLigne,i+1],feuille.Cells[iFinLigne,iFinColonne]);
+						plageDestination=feuille.get_Range(feuille.Cells[iDebutLigne,i],feuille.Cells[iFinLigne,iFinColonne-1]);
+						ExcelPerso.CopieTout(plageSource,plageDestination);
+						plageDestination=feuille.get_Range(feuille.Cells[iDebutLigne,iFinColonne],feuille.Cells[iFinLigne,iFinColonne]);
+						plageDestination.ClearContents();	
 						i--;
 					}
 					else
 					{
 						// The last column has nothing to its right to shift in, so it is only
 						// cleared.
-						feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutColonne,iFinLigne],feuille.Cells[iFinColonne,iFinLigne]);
-						feuilleDestination2.ClearContents();	
+						plageDestination=feuille.get_Range(feuille.Cells[iDebutLigne,iFinColonne],feuille.Cells[iFinLigne,iFinColonne]);
+						plageDestination.ClearContents();	
 					}
 				}
 			}
@@ -1602,41 +1602,41 @@ namespace ZenvoNix
 			// compaction.
 			if (liste.Count!=0)
 			{
-				int iPremiereLigneVide=iDebutLigne;
-				for (int i=iDebutLigne;i<=iFinLigne;i++)
+				int iPremiereColonneVide=iDebutColonne;
+				for (int i=iDebutColonne;i<=iFinColonne;i++)
 				{
 					if (((feuille.get_Range(feuille.Cells[9,i],feuille.Cells[9,i])).Text).ToString()=="")
 					{
 						break;
 					}
-					iPremiereLigneVide++;
+					iPremiereColonneVide++;
 				}
 
 				for (int i=0;i<liste.Count;i++)
 				{
-					feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutColonne,iPremiereLigneVide+i],feuille.Cells[iFinColonne,iPremiereLigneVide+i]);
-					ExcelPerso.CopieTout(modele,feuilleDestination2);
+					plageDestination=feuille.get_Range(feuille.Cells[iDebutLigne,iPremiereColonneVide+i],feuille.Cells[iFinLigne,iPremiereColonneVide+i]);
+					ExcelPerso.CopieTout(modele,plageDestination);
 					// Rows.Find relies on the primary key set on the first column above. It
 					// returns the row whose label goes into row 8.
-					feuille.Cells[8,iPremiereLigneVide+i]=dt.Rows.Find(liste[i].ToString())[1].ToString();
-					feuille.Cells[9,iPremiereLigneVide+i]=liste[i].ToString();
+					feuille.Cells[8,iPremiereColonneVide+i]=dt.Rows.Find(liste[i].ToString())[1].ToString();
+					feuille.Cells[9,iPremiereColonneVide+i]=liste[i].ToString();
 				}
 			}
 			// Once the table's codes fill the leading columns, the unused columns from
-			// dt.Rows.Count+iDebutLigne to iFinLigne are hidden. Example: with 3 codes and columns
+			// dt.Rows.Count+iDebutColonne to iFinColonne are hidden. Example: with 3 codes and columns
 			// 10..59, columns 13..59 are hidden.
-			if (dt.Rows.Count!=iFinLigne-iDebutLigne+1)
+			if (dt.Rows.Count!=iFinColonne-iDebutColonne+1)
 			{
-				ExcelPerso.MasquerColonnes(feuille,8,500,dt.Rows.Count+iDebutLigne,iFinLigne);
+				ExcelPerso.MasquerColonnes(feuille,8,500,dt.Rows.Count+iDebutColonne,iFinColonne);
 			}
 			feuille.Protect(sPassword, M, M, M, M, M, M, M, M, M, M, M, M, M, feuille.Protection.AllowFiltering, M)				; 
 		}
-		private void UpdateFeuilleDeplacementColonnes(Excel._Worksheet feuille,Excel.Range modele,string sTable, string sChamps,int iDebutLigne,int iFinLigne,int iDebutColonne,int iFinColonne,int iDebutLigneDonnées)
+		private void UpdateFeuilleDeplacementColonnes(Excel._Worksheet feuille,Excel.Range modele,string sTable, string sChamps,int iDebutColonne,int iFinColonne,int iDebutLigne,int iFinLigne,int iDebutLigneDonnées)
 		{
 			#region Update
 
-			Excel.Range feuilleDestination;
-			Excel.Range feuilleDestination2;
+			Excel.Range plageSource;
+			Excel.Range plageDestination;
 
 			// 1- récupérer dans un tableau du contenu à conserver dans un autre tableau
 			
@@ -1654,14 +1654,14 @@ namespace ZenvoNix
 			}
 
 			bool bfind=false;
-			int j=iDebutLigne;
+			int j=iDebutColonne;
 			int k=0;
 			int l=0;
-			ExcelPerso.DemasquerColonnes(feuille,8,500,iDebutLigne,iFinLigne);
+			ExcelPerso.DemasquerColonnes(feuille,8,500,iDebutColonne,iFinColonne);
 
 			// This scan ends at a column whose code cell reads "0", not an empty one. j is the
 			// next destination column, k counts the columns kept and l counts the columns dropped.
-			for (int i=iDebutLigne;i<=iFinLigne;i++)
+			for (int i=iDebutColonne;i<=iFinColonne;i++)
 			{
 				bfind=false;
 				if (((feuille.get_Range(feuille.Cells[9,i],feuille.Cells[9,i])).Text).ToString()=="0")
@@ -1686,9 +1686,9 @@ namespace ZenvoNix
 					// Each kept column's data, from row iDebutLigneDonnées down, is copied left
 					// into column j. Known codes end up packed at the start of the range, in their
 					// original order.
-					feuilleDestination=feuille.get_Range(feuille.Cells[iDebutLigneDonnées,i],feuille.Cells[iFinColonne,i]);
-					feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutLigneDonnées,j],feuille.Cells[iFinColonne,j]);
-					ExcelPerso.CopieTout(feuilleDestination,feuilleDestination2);
+					plageSource=feuille.get_Range(feuille.Cells[iDebutLigneDonnées,i],feuille.Cells[iFinLigne,i]);
+					plageDestination=feuille.get_Range(feuille.Cells[iDebutLigneDonnées,j],feuille.Cells[iFinLigne,j]);
+					ExcelPerso.CopieTout(plageSource,plageDestination);
 					j++;
 					k++;
 
@@ -1700,31 +1700,31 @@ namespace ZenvoNix
 			}
 			
 			// write my old model
-			for (int i=iDebutLigne;i<dt.Rows.Count+iDebutLigne;i++)
+			for (int i=iDebutColonne;i<dt.Rows.Count+iDebutColonne;i++)
 			{
 				
 					// The first dt.Rows.Count columns get the model formatting, one column per
 					// code in the table.
-					feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutColonne,i],feuille.Cells[iFinColonne,i]);
-					ExcelPerso.CopieModele(modele,feuilleDestination2);
+					plageDestination=feuille.get_Range(feuille.Cells[iDebutLigne,i],feuille.Cells[iFinLigne,i]);
+					ExcelPerso.CopieModele(modele,plageDestination);
 				
 			}
 
 			// hide old
-			for (int i=k+iDebutLigne;i<=iFinLigne;i++)
+			for (int i=k+iDebutColonne;i<=iFinColonne;i++)
 			{
 				// Columns past the k kept ones are cleared and then refilled from the model, so no
 				// stale values stay beyond the compacted block.
-				feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutColonne,i],feuille.Cells[iFinColonne,i]);
-				feuilleDestination2.ClearContents();
-				ExcelPerso.CopieTout(modele,feuilleDestination2);
+				plageDestination=feuille.get_Range(feuille.Cells[iDebutLigne,i],feuille.Cells[iFinLigne,i]);
+				plageDestination.ClearContents();
+				ExcelPerso.CopieTout(modele,plageDestination);
 			}
 
 			// As in UpdateFeuille, columns beyond the table's row count are hidden. Here that
 			// happens only when there are fewer codes than columns.
-			if (dt.Rows.Count<iFinLigne-iDebutLigne+1)
+			if (dt.Rows.Count<iFinColonne-iDebutColonne+1)
 			{
-				ExcelPerso.MasquerColonnes(feuille,8,500,dt.Rows.Count+iDebutLigne,iFinLigne);
+				ExcelPerso.MasquerColonnes(feuille,8,500,dt.Rows.Count+iDebutColonne,iFinColonne);
 			}
 			feuille.Protect(sPassword, M, M, M, M, M, M, M, M, M, M, M, M, M, feuille.Protection.AllowFiltering, M)				; 
 
@@ -1758,8 +1758,8 @@ namespace ZenvoNix
 		{
 			#region déplacer les lignes
 			
-			Excel.Range feuilleDestination;
-			Excel.Range feuilleDestination2;
+			Excel.Range plageSource;
+			Excel.Range plageDestination;
 
 			// 1- récupérer dans un tableau du contenu à conserver dans un autre tableau
 			DataTable dt = OAccesBD.doREQ_SEL_DT("SELECT "+sChamps+" FROM "+sTable,sTable);
@@ -1805,9 +1805,9 @@ namespace ZenvoNix
 					// A block whose code is still in the table is copied up to block position j,
 					// which packs the known sections together. A block whose code is unknown is
 					// skipped, and a later kept block overwrites it.
-					feuilleDestination=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+i*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+i*iPas+iPas-1,iFinColonne]);
-					feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+j*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+j*iPas+iPas-1,iFinColonne]);
-					ExcelPerso.CopieTout(feuilleDestination,feuilleDestination2);
+					plageSource=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+i*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+i*iPas+iPas-1,iFinColonne]);
+					plageDestination=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+j*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+j*iPas+iPas-1,iFinColonne]);
+					ExcelPerso.CopieTout(plageSource,plageDestination);
 					j++;
 				}
 			}
@@ -1819,8 +1819,8 @@ namespace ZenvoNix
 				{
 					// For phase V, everything from block j to the end of block iNbMax-1 is cleared
 					// in a single range, covering all iPas rows of each freed block.
-					feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+j*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+iNbMax*iPas-1,iFinColonne]);
-					feuilleDestination2.ClearContents();
+					plageDestination=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+j*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+iNbMax*iPas-1,iFinColonne]);
+					plageDestination.ClearContents();
 				}
 			}
 			else
@@ -1831,8 +1831,8 @@ namespace ZenvoNix
 					// iPas 2, the second row keeps its content.
 					for (int i=j;i<iNbMax;i++)
 					{
-						feuilleDestination2=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+i*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+i*iPas,iFinColonne]);
-						feuilleDestination2.ClearContents();
+						plageDestination=feuille.get_Range(feuille.Cells[iDebutLigneDonnées+i*iPas,iDebutColonne],feuille.Cells[iDebutLigneDonnées+i*iPas,iFinColonne]);
+						plageDestination.ClearContents();
 					}
 				}
 			}
@@ -1901,7 +1901,7 @@ namespace ZenvoNix
 			#region ConsExternes
 
 			ExcelPerso.DemasquerLignes(feuille,2009,2011,15,18);
-            dt= OAccesBD.doREQ_SEL_DT("SELECT code FROM CONSEXTERNES","CONSENTERNES");
+            dt= OAccesBD.doREQ_SEL_DT("SELECT code FROM CONSEXTERNES","CONSEXTERNES");
 			DeplacerLignes(feuille,"CONSEXTERNES","code",10,18,2009,1,3,true);
 			if (dt.Rows.Count<3)
 			{
@@ -1959,8 +1959,8 @@ namespace ZenvoNix
 			{
 				// Without a medico-technical platform, row 3536 is emptied across columns 10 to 50
 				// before it is hidden, so no values stay in the hidden row.
-				Excel.Range feuilleDestination = feuille.get_Range(feuille.Cells[3536,10],feuille.Cells[3536,50]);
-				feuilleDestination.ClearContents();
+				Excel.Range plageSource = feuille.get_Range(feuille.Cells[3536,10],feuille.Cells[3536,50]);
+				plageSource.ClearContents();
 				ExcelPerso.MasquerLignes(feuille,3536,3536,10,10);
 			}
 			#endregion
