@@ -90,7 +90,7 @@ namespace QUATEVIA.API.PP.UTILS
 			}
 			set
 			{
-				aFmtFic[i] = (CChampFmtFic)value;
+				aFmtFic[i] = value;
 			}
 		}
 

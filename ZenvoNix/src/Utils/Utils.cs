@@ -35,9 +35,8 @@ namespace Utils
 					f.Close();	
 				}
 			}
-				catch(Exception e)	
+				catch	
 			{
-				string a = e.ToString();
 				return false;
 			}
 			return true;	

@@ -766,12 +766,12 @@ namespace ZenvoNix
 					, M, M, M, M);
 				
 				Excel._Worksheet feuille = (Excel._Worksheet)wb.Sheets["Phase II Saisie PCS"];
-				Excel.Range rg=(Excel.Range)feuille.get_Range(feuille.Cells[3,3],feuille.Cells[3,3]);	
+				Excel.Range rg=feuille.get_Range(feuille.Cells[3,3],feuille.Cells[3,3]);	
 
-				string sClasseurVersion=((rg.Text).ToString()).ToString();
+				string sClasseurVersion=rg.Text.ToString();
 				// The workbook version is taken from cell C3, and its dots are removed to form the
 				// signature part. Example: "4.1" becomes "41".
-				string sSignatureApplication=((rg.Text).ToString()).ToString().Replace(".","");
+				string sSignatureApplication=rg.Text.ToString().Replace(".","");
 				#endregion
 				
 				#region   génération du fichier SAC-rr-xx.txt
@@ -1224,7 +1224,7 @@ namespace ZenvoNix
 				// Column 9 of the model sheet, rows 8 to 500, is the model of every SA column;
 				// column 12 stays the model of the platform column (ClasseurAffectationsHorsMIG).
 				Excel._Worksheet feuilleModele = (Excel._Worksheet)wb.Sheets["Modèle Phase III"];
-				Excel.Range modele = (Excel.Range)feuilleModele.get_Range(feuilleModele.Cells[8,9],feuilleModele.Cells[500,9]);
+				Excel.Range modele = feuilleModele.get_Range(feuilleModele.Cells[8,9],feuilleModele.Cells[500,9]);
 
 				// The column blocks are passed first, then the rows 8 to 500.
 				Excel._Worksheet feuille = (Excel._Worksheet)wb.Sheets["Phase III Affectations hors MIG"];
@@ -1445,8 +1445,8 @@ namespace ZenvoNix
 			// Column 196 of this sheet, rows 8 to 500, is refreshed from column 12 of the model
 			// sheet. Only the formatting is copied when the platform column is shown, and
 			// everything is copied when it is hidden.
-			Excel.Range colonnePlateau = (Excel.Range)feuille.get_Range(feuille.Cells[8,196],feuille.Cells[500,196]);
-			Excel.Range modelePlateau = (Excel.Range)feuilleModele.get_Range(feuilleModele.Cells[8,12],feuilleModele.Cells[500,12]);
+			Excel.Range colonnePlateau = feuille.get_Range(feuille.Cells[8,196],feuille.Cells[500,196]);
+			Excel.Range modelePlateau = feuilleModele.get_Range(feuilleModele.Cells[8,12],feuilleModele.Cells[500,12]);
 			
 			if (OEtat.bPlateauMedTec)
 			{
@@ -1959,8 +1959,7 @@ namespace ZenvoNix
 			{
 				// Without a medico-technical platform, row 3536 is emptied across columns 10 to 50
 				// before it is hidden, so no values stay in the hidden row.
-				Excel.Range plageSource = feuille.get_Range(feuille.Cells[3536,10],feuille.Cells[3536,50]);
-				plageSource.ClearContents();
+				feuille.get_Range(feuille.Cells[3536,10],feuille.Cells[3536,50]).ClearContents();
 				ExcelPerso.MasquerLignes(feuille,3536,3536,10,10);
 			}
 			#endregion
@@ -2041,7 +2040,7 @@ namespace ZenvoNix
 		{
 			// The sheet must be active before a cell in it can be selected.
 			feuille.Activate();
-			Excel.Range rg=(Excel.Range)feuille.get_Range(feuille.Cells[iNumeroLigne,iNumeroColonne],feuille.Cells[iNumeroLigne,iNumeroColonne]);
+			Excel.Range rg=feuille.get_Range(feuille.Cells[iNumeroLigne,iNumeroColonne],feuille.Cells[iNumeroLigne,iNumeroColonne]);
 			rg.Select();
 		}
 
