@@ -51,7 +51,7 @@ public class DialoguesTests
 		P.Sur(() => ((ComboBox)Programme.Champ(f, "comboBox2")).Focus());
 		Souris(f, "buttonQuitter", false);
 		Process.Start("xdotool", "type --delay 50 Autre").WaitForExit();
-		Souris(f, "buttonAjouterBudgets", true);
+		Souris(f, "buttonAjouter", true);
 		Programme.Attendre(() => P.Sur(() => ((DataTable)((DataGrid)Programme.Champ(f, "dataGridConsExternes")).DataSource).Rows.Count) == 1);
 		P.Clique(f, "buttonQuitter");
 	}

@@ -23,9 +23,9 @@ namespace ZenvoNix
 
 		private ComboBox comboBox2;
 
-		private Button buttonSupprimerBudgets;
+		private Button buttonSupprimer;
 
-		private Button buttonAjouterBudgets;
+		private Button buttonAjouter;
 
 		private DataGridTableStyle dataGridTableStyle2;
 
@@ -100,8 +100,8 @@ namespace ZenvoNix
 			this.dataGridTextBoxColumn4 = new DataGridTextBoxColumn();
 			this.dataGridTextBoxColumn5 = new DataGridTextBoxColumn();
 			this.comboBox2 = new ComboBox();
-			this.buttonSupprimerBudgets = new Button();
-			this.buttonAjouterBudgets = new Button();
+			this.buttonSupprimer = new Button();
+			this.buttonAjouter = new Button();
 			this.panel2 = new Panel();
 			this.label2 = new Label();
 			((ISupportInitialize)this.dataGridConsExternes).BeginInit();
@@ -178,26 +178,26 @@ namespace ZenvoNix
 			this.comboBox2.Name = "comboBox2";
 			this.comboBox2.Size = new Size(472, 21);
 			this.comboBox2.TabIndex = 49;
-			this.buttonSupprimerBudgets.BackColor = Color.Gold;
-			this.buttonSupprimerBudgets.FlatStyle = FlatStyle.Flat;
-			this.buttonSupprimerBudgets.ForeColor = Color.MidnightBlue;
-			this.buttonSupprimerBudgets.Location = new Point(32, 104);
-			this.buttonSupprimerBudgets.Name = "buttonSupprimerBudgets";
-			this.buttonSupprimerBudgets.TabIndex = 51;
-			this.buttonSupprimerBudgets.Text = "Supprimer";
-			this.buttonSupprimerBudgets.Click += this.buttonSupprimerBudgets_Click;
-			this.buttonAjouterBudgets.BackColor = Color.Gold;
-			this.buttonAjouterBudgets.FlatStyle = FlatStyle.Flat;
-			this.buttonAjouterBudgets.ForeColor = Color.MidnightBlue;
-			this.buttonAjouterBudgets.Location = new Point(32, 56);
-			this.buttonAjouterBudgets.Name = "buttonAjouterBudgets";
-			this.buttonAjouterBudgets.TabIndex = 50;
-			this.buttonAjouterBudgets.Text = "Ajouter";
-			this.buttonAjouterBudgets.Click += this.buttonAjouterBudgets_Click;
+			this.buttonSupprimer.BackColor = Color.Gold;
+			this.buttonSupprimer.FlatStyle = FlatStyle.Flat;
+			this.buttonSupprimer.ForeColor = Color.MidnightBlue;
+			this.buttonSupprimer.Location = new Point(32, 104);
+			this.buttonSupprimer.Name = "buttonSupprimer";
+			this.buttonSupprimer.TabIndex = 51;
+			this.buttonSupprimer.Text = "Supprimer";
+			this.buttonSupprimer.Click += this.buttonSupprimer_Click;
+			this.buttonAjouter.BackColor = Color.Gold;
+			this.buttonAjouter.FlatStyle = FlatStyle.Flat;
+			this.buttonAjouter.ForeColor = Color.MidnightBlue;
+			this.buttonAjouter.Location = new Point(32, 56);
+			this.buttonAjouter.Name = "buttonAjouter";
+			this.buttonAjouter.TabIndex = 50;
+			this.buttonAjouter.Text = "Ajouter";
+			this.buttonAjouter.Click += this.buttonAjouter_Click;
 			this.panel2.BackColor = Color.PowderBlue;
 			this.panel2.Controls.Add(this.label2);
-			this.panel2.Controls.Add(this.buttonSupprimerBudgets);
-			this.panel2.Controls.Add(this.buttonAjouterBudgets);
+			this.panel2.Controls.Add(this.buttonSupprimer);
+			this.panel2.Controls.Add(this.buttonAjouter);
 			this.panel2.Controls.Add(this.dataGridConsExternes);
 			this.panel2.Controls.Add(this.comboBox2);
 			this.panel2.Location = new Point(8, 8);
@@ -234,7 +234,7 @@ namespace ZenvoNix
 			base.Hide();
 		}
 
-		private void buttonAjouterBudgets_Click(object sender, EventArgs e)
+		private void buttonAjouter_Click(object sender, EventArgs e)
 		{
 			// Quotes are doubled so the label fits inside a SQL literal, e.g. l'unité becomes
 			// l''unité. Duplicates are detected by long label, not by code.
@@ -244,26 +244,17 @@ namespace ZenvoNix
 				MessageBox.Show("Ce budget annexe existe déjà, il ne sera pas ajouté", "ZenvoNix");
 				return;
 			}
-			string[] array = new string[3];
+			string[] tValeurs = new string[3];
 			// Reference columns 0, 1 and 2 are taken as code, long label and short label.
-			array[0] = this.dtConsExternes.Rows[this.comboBox2.SelectedIndex][0].ToString().Replace("'", "''");
-			array[1] = this.dtConsExternes.Rows[this.comboBox2.SelectedIndex][1].ToString().Replace("'", "''");
-			array[2] = this.dtConsExternes.Rows[this.comboBox2.SelectedIndex][2].ToString().Replace("'", "''");
-			string strSQL = string.Concat(new string[]
-			{
-				"INSERT INTO ConsExternes (code,libelle_long,libelle_court) VALUES ('",
-				array[0],
-				"','",
-				array[1],
-				"','",
-				array[2],
-				"')"
-			});
+			tValeurs[0] = this.dtConsExternes.Rows[this.comboBox2.SelectedIndex][0].ToString().Replace("'", "''");
+			tValeurs[1] = this.dtConsExternes.Rows[this.comboBox2.SelectedIndex][1].ToString().Replace("'", "''");
+			tValeurs[2] = this.dtConsExternes.Rows[this.comboBox2.SelectedIndex][2].ToString().Replace("'", "''");
+			string strSQL = "INSERT INTO ConsExternes (code,libelle_long,libelle_court) VALUES ('" + tValeurs[0] + "','" + tValeurs[1] + "','" + tValeurs[2] + "')";
 			this.OAccesBDLocal.doREQ_ACT(strSQL);
 			this.afficheDataGrid();
 		}
 
-		private void buttonSupprimerBudgets_Click(object sender, EventArgs e)
+		private void buttonSupprimer_Click(object sender, EventArgs e)
 		{
 			if (this.dataGridConsExternes.CurrentRowIndex >= 0)
 			{
@@ -271,8 +262,7 @@ namespace ZenvoNix
 				// label is deleted.
 				string strSQL = "DELETE FROM ConsExternes WHERE libelle_long='" + this.dataGridConsExternes[this.dataGridConsExternes.CurrentRowIndex, 1].ToString().Replace("'", "''") + "'";
 				this.OAccesBDLocal.doREQ_ACT(strSQL);
-				DataGridCell currentCell = new DataGridCell(0, 1);
-				this.dataGridConsExternes.CurrentCell = currentCell;
+				this.dataGridConsExternes.CurrentCell = new DataGridCell(0, 1);
 				this.dataGridConsExternes.Refresh();
 				this.afficheDataGrid();
 			}
