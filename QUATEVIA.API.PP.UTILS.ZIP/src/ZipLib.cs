@@ -73,8 +73,8 @@ namespace QUATEVIA.API.PP.UTILS.ZIP
 		/// <returns>成功true；失败false</returns>
 		public bool ZipFolder(string sFolderName,string sZipFileName)
 		{
-			string[] image = System.IO.Directory.GetFiles(sFolderName);
-			return ZipLstFiles(image,sZipFileName,string.Empty);
+			string[] filenames = System.IO.Directory.GetFiles(sFolderName);
+			return ZipLstFiles(filenames,sZipFileName,string.Empty);
 		}
 
 		/// <summary>
@@ -86,8 +86,8 @@ namespace QUATEVIA.API.PP.UTILS.ZIP
 		/// <returns>成功true；失败false</returns>
 		public bool ZipFolder(string sFolderName,string sZipFileName,string sPassWord)
 		{
-			string[] image = System.IO.Directory.GetFiles(sFolderName);
-			return ZipLstFiles(image,sZipFileName,sPassWord);
+			string[] filenames = System.IO.Directory.GetFiles(sFolderName);
+			return ZipLstFiles(filenames,sZipFileName,sPassWord);
 		}
 
 		/// <summary>

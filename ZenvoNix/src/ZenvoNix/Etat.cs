@@ -25,7 +25,7 @@ namespace ZenvoNix
         public bool bBudgetsAnnexes;
         public bool bLogistiqueMedicale;
         public bool bSI2;
-        public bool bRealisterEtapesComptables;
+        public bool bRealiserEtapesComptables;
 
         /// <summary>
         /// Config values are appended with no separator, so each must begin with a backslash:
@@ -69,7 +69,7 @@ namespace ZenvoNix
             bBudgetsAnnexes = false;
             bLogistiqueMedicale = false;
             bSI2 = false;
-            bRealisterEtapesComptables = false;
+            bRealiserEtapesComptables = false;
             bPublic = false;
             bPlateauMedTec = false;
         }
